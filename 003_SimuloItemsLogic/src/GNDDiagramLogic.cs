@@ -1,0 +1,16 @@
+using DiagramDesigner;
+using Simulo.Core;
+using Simulo.Core.Items;
+
+namespace Simulo.Items.Logic
+{
+    /// <summary>
+    /// Adds no behaviour beyond the base diagram logic.
+    /// </summary>
+    public class GNDDiagramLogic : IntermediateDiagramLogic
+    {
+        public GNDDiagramLogic(DesignerItem parent) : base(parent)
+        {
+        }
+    }
+}

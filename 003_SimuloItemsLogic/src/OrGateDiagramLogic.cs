@@ -1,0 +1,16 @@
+using DiagramDesigner;
+using Simulo.Core;
+using Simulo.Core.Items;
+
+namespace Simulo.Items.Logic
+{
+    /// <summary>
+    /// Adds no behaviour beyond the base diagram logic.
+    /// </summary>
+    public class OrGateDiagramLogic : IntermediateDiagramLogic
+    {
+        public OrGateDiagramLogic(DesignerItem parent) : base(parent)
+        {
+        }
+    }
+}
