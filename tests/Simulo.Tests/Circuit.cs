@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Simulo.Core.Items;
 using Simulo.Core.Simulation;
+using Simulo.Items.Logic;
 
 namespace Simulo.Tests
 {
@@ -34,6 +35,30 @@ namespace Simulo.Tests
         {
             a.ConnectedNodeList.Add(b);
             b.ConnectedNodeList.Add(a);
+        }
+
+        /// <summary>
+        /// A switch wired to each input of the item, in input order.
+        /// </summary>
+        public SwitchSimulationLogic[] Drive(IntermediateSimulationLogic item)
+        {
+            SwitchSimulationLogic[] switches = new SwitchSimulationLogic[item.InputList.Count];
+            for (int i = 0; i < switches.Length; i++)
+            {
+                switches[i] = Add<SwitchSimulationLogic>(new SwitchItem(), 0, 1);
+                Wire(switches[i].OutputList[0], item.InputList[i]);
+            }
+            return switches;
+        }
+
+        /// <summary>
+        /// Sets switch i to bit i of value and steps until the driven item has simulated them.
+        /// </summary>
+        public void Set(SwitchSimulationLogic[] switches, int value)
+        {
+            for (int i = 0; i < switches.Length; i++)
+                switches[i].Status = (value >> i & 1) == 1;
+            Step(2);
         }
 
         public void Start()
