@@ -21,7 +21,6 @@ namespace DiagramDesigner
             this.Connections = new List<Connection>();
             this.Width = 10;
             this.Height = 10;
-            this.Cursor = Cursors.Cross;
             _connectorLinesStroke = Brushes.Black;
         }
 
