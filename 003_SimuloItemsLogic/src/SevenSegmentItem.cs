@@ -122,15 +122,15 @@ namespace Simulo.Items.Logic
         }
 
         /// <summary>
-        /// Clear paints all seven segments red.
+        /// Clear sets all seven segments to the unlit white-to-grey gradient.
         /// </summary>
         public override void Clear()
         {
             ColorConverter cc = new ColorConverter();
             for (int i = 0; i < 7; i++)
             {
-                this.GetSegmentBrush(i)[0].Color = (Color)cc.ConvertFrom("#FF0000");
-                this.GetSegmentBrush(i)[1].Color = (Color)cc.ConvertFrom("#FF0000");
+                this.GetSegmentBrush(i)[0].Color = (Color)cc.ConvertFrom("#FFFFFF");
+                this.GetSegmentBrush(i)[1].Color = (Color)cc.ConvertFrom("#B7C0BD");
             }
         }
 

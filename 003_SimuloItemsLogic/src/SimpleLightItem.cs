@@ -100,11 +100,11 @@ namespace Simulo.Items.Logic
         }
 
         /// <summary>
-        /// Clear paints the lamp red.
+        /// Clear paints the lamp white (off).
         /// </summary>
         public override void Clear()
         {
-            this.GetLightBrush().Color = Brushes.Red.Color;
+            this.GetLightBrush().Color = Brushes.White.Color;
         }
     }
 
