@@ -82,8 +82,10 @@ namespace Simulo.GUI
             SimulationItemList = new List<SimulationItem>();
 
             SimulationTimer = new System.Timers.Timer();
-            // Ticks every 75 ms, about 13 simulation steps and redraws per second.
+            // Ticks 75 ms after each step has been drawn, so at most about 13 simulation steps and
+            // redraws per second. Each tick starts the timer again, so ticks never overlap.
             SimulationTimer.Interval = 75.0;
+            SimulationTimer.AutoReset = false;
             SimulationTimer.Elapsed += SimulationTimerTick;
 
 
@@ -138,8 +140,11 @@ namespace Simulo.GUI
                 {
                     case MessageBoxResult.Yes:
                         // Yes saves and then carries on, No discards the changes, and Cancel
-                        // leaves the current document untouched.
+                        // leaves the current document untouched. A save that did not happen
+                        // leaves it untouched too.
                         Save_Executed(null, null);
+                        if (DocumentChanged)
+                            return;
                         break;
                     case MessageBoxResult.Cancel:
                         return;
@@ -167,9 +172,12 @@ namespace Simulo.GUI
                 switch (result)
                 {
                     // Yes saves and then carries on, No discards the changes, and Cancel leaves
-                    // the current document untouched.
+                    // the current document untouched. A save that did not happen leaves it
+                    // untouched too.
                     case MessageBoxResult.Yes:
                         Save_Executed(null, null);
+                        if (DocumentChanged)
+                            return;
                         break;
                     case MessageBoxResult.Cancel:
                         return;
@@ -225,7 +233,15 @@ namespace Simulo.GUI
             XElement newXml = new XElement("Root");
 
             MyDesigner.SaveDiagram(newXml);
-            newXml.Save(DocumentFileNameAbs);
+            try
+            {
+                newXml.Save(DocumentFileNameAbs);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("There was an error saving the file.", ApplicationTitle, MessageBoxButton.OK);
+                return;
+            }
 
             DocumentChanged = false;
             this.Title = DocumentFileName + " - " + ApplicationTitle;
@@ -249,7 +265,15 @@ namespace Simulo.GUI
             XElement newXml = new XElement("Root");
 
             MyDesigner.SaveDiagram(newXml);
-            newXml.Save(s);
+            try
+            {
+                newXml.Save(s);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("There was an error saving the file.", ApplicationTitle, MessageBoxButton.OK);
+                return;
+            }
 
             DocumentChanged = false;
         }
@@ -334,12 +358,17 @@ namespace Simulo.GUI
         /// </summary>
         private void SimulationTimerTick (object sender, ElapsedEventArgs e)
         {
-            SimulationManager.Update();
             // The callback runs on a thread-pool thread, because no SynchronizingObject is set. So
-            // Update runs off the UI thread, and the canvas is only touched through the
-            // Dispatcher. BeginInvoke queues the redraw and returns at once, so the next Update
-            // may run before this redraw is drawn.
-            this.Dispatcher.BeginInvoke(new Action(UpdateDiagramGUI));
+            // the step and the redraw are queued to the UI thread, which also handles the clicks
+            // on the items, and are skipped when the run has been stopped meanwhile.
+            this.Dispatcher.BeginInvoke(new Action(delegate
+            {
+                if (SimulationMode == false)
+                    return;
+                SimulationManager.Update();
+                UpdateDiagramGUI();
+                SimulationTimer.Start();
+            }));
         }
 
         public void InitWindow()
@@ -375,9 +404,10 @@ namespace Simulo.GUI
                 switch (result)
                 {
                     // Yes saves and lets the window close, No closes without saving, and Cancel
-                    // keeps the window open through e.Cancel.
+                    // or a save that did not happen keeps the window open through e.Cancel.
                     case MessageBoxResult.Yes:
                         Save_Executed(null, null);
+                        e.Cancel = DocumentChanged;
                         break;
                     case MessageBoxResult.Cancel:
                         e.Cancel = true;

@@ -199,20 +199,23 @@ namespace Simulo.GUI
                 {
                     usedBounds = boundsInCanvas;
                 }
-                if (boundsInCanvas.Right > usedBounds.Width)
+                if (boundsInCanvas.Right > usedBounds.Right)
                 {
-                    usedBounds.Width = boundsInCanvas.Right;
+                    usedBounds.Width = boundsInCanvas.Right - usedBounds.X;
                 }
-                if (boundsInCanvas.Bottom > usedBounds.Height)
+                if (boundsInCanvas.Bottom > usedBounds.Bottom)
                 {
-                    usedBounds.Height = boundsInCanvas.Bottom;
+                    usedBounds.Height = boundsInCanvas.Bottom - usedBounds.Y;
                 }
+                // Moving the left or top edge out keeps the right or bottom edge where it is.
                 if (boundsInCanvas.Left < usedBounds.X)
                 {
+                    usedBounds.Width += usedBounds.X - boundsInCanvas.Left;
                     usedBounds.X = boundsInCanvas.Left;
                 }
                 if (boundsInCanvas.Top < usedBounds.Y)
                 {
+                    usedBounds.Height += usedBounds.Y - boundsInCanvas.Top;
                     usedBounds.Y = boundsInCanvas.Top;
                 }
             }

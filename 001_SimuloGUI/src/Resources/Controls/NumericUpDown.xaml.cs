@@ -39,6 +39,8 @@ namespace Simulo.GUI.Resources.Controls
             // effect.
             if (this.Template != null)
             {
+                // Wired once: leaving and re-entering the visual tree raises Loaded again.
+                this.Loaded -= NumericUpDown_Loaded;
                 _textBox = this.Template.FindName("PART_NumericValue", this) as TextBox;
                 _buttonUp = this.Template.FindName("PART_ButtonUp", this) as RepeatButton;
                 _buttonDown = this.Template.FindName("PART_ButtonDown", this) as RepeatButton;
