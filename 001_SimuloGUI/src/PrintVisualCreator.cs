@@ -63,10 +63,10 @@ namespace Simulo.GUI
             ContextCanvas.Arrange(new Rect(ContextCanvas.DesiredSize));
 
             // At 96 dpi one pixel equals one device-independent unit; fractional sizes are
-            // truncated to whole pixels.
+            // truncated to whole pixels. An empty diagram has no size and still gets one pixel.
             RenderTargetBitmap renderTargetBitmap = new RenderTargetBitmap(
-                (int)ContextCanvas.ActualWidth,
-                (int)ContextCanvas.ActualHeight,
+                System.Math.Max(1, (int)ContextCanvas.ActualWidth),
+                System.Math.Max(1, (int)ContextCanvas.ActualHeight),
                 96d,
                 96d,
                 PixelFormats.Pbgra32);
