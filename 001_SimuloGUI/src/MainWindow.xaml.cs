@@ -346,7 +346,9 @@ namespace Simulo.GUI
 
         private void Exit_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            Application.Current.Shutdown();
+            // Closing the window, not Shutdown, so the save prompt in MainWindow_Closing can keep
+            // it open; the application ends with its last window.
+            this.Close();
         }
 
         #endregion
