@@ -126,8 +126,7 @@ namespace Simulo.Core
             double height = size.Height * wScale;
             cItem.Height = height;
             labelling.Height = height + 50;
-            double cItemY = 25;
-            Canvas.SetTop(cItem, cItemY);
+            Canvas.SetTop(cItem, 25);
             // 120 leaves room for the 50-wide input label boxes and their 20 gap.
             Canvas.SetLeft(cItem, (int)slider.Value > 0 ? 120 : 20);
         }

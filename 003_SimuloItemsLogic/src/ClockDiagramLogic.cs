@@ -104,8 +104,7 @@ namespace Simulo.Items.Logic
             base.Deserialize(item);
 
             // A missing ClockSpeed element or a fractional value makes loading throw.
-            var speed = int.Parse(item.Element("ClockSpeed").Value, CultureInfo.InvariantCulture);
-            Interval = speed;
+            Interval = int.Parse(item.Element("ClockSpeed").Value, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -95,8 +95,7 @@ namespace Simulo.Items.Logic
             var drawingImage = image.Source as DrawingImage;
             var drawing = drawingImage.Drawing as DrawingGroup;
             var light = drawing.Children[0] as GeometryDrawing;
-            var localBrush = light.Brush as SolidColorBrush;
-            return localBrush;
+            return light.Brush as SolidColorBrush;
         }
 
         /// <summary>
