@@ -89,10 +89,10 @@ namespace Simulo.GUI
 
             // Lists both locally installed queues and connections to shared printers.
             _printers = new PrintServer().GetPrintQueues(new EnumeratedPrintQueueTypes[] { EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections });
-            List<string> ss = new List<string>();
+            List<string> printerNames = new List<string>();
             foreach (PrintQueue pq in _printers)
-                ss.Add(pq.Name);
-            comboBox.ItemsSource = ss;
+                printerNames.Add(pq.Name);
+            comboBox.ItemsSource = printerNames;
             // Must follow the ItemsSource assignment so the default name matches an item; the
             // resulting selection change fills in the printer details.
             comboBox.SelectedItem = LocalPrintServer.GetDefaultPrintQueue().Name;
@@ -108,9 +108,9 @@ namespace Simulo.GUI
         /// </summary>
         void PrintDialogue_Loaded(object sender, RoutedEventArgs e)
         {
-            ph0.Checked += ph0_Checked;
-            ph1.Checked += ph1_Checked;
-            ph2.Checked += ph2_Checked;
+            autoRotateButton.Checked += autoRotateButton_Checked;
+            portraitButton.Checked += portraitButton_Checked;
+            landscapeButton.Checked += landscapeButton_Checked;
 
             _document = CreateDocument();
             viewer.Document = _document;
@@ -132,17 +132,17 @@ namespace Simulo.GUI
             PrinterWhere = pq.QueuePort.Name;
         }
 
-        private void ph0_Checked(object sender, RoutedEventArgs e)
+        private void autoRotateButton_Checked(object sender, RoutedEventArgs e)
         {
             _printVisualCreator.OrientationMode = PrintOrientation.AutoRotate;
         }
 
-        private void ph1_Checked(object sender, RoutedEventArgs e)
+        private void portraitButton_Checked(object sender, RoutedEventArgs e)
         {
             _printVisualCreator.OrientationMode = PrintOrientation.Portrait;
         }
 
-        private void ph2_Checked(object sender, RoutedEventArgs e)
+        private void landscapeButton_Checked(object sender, RoutedEventArgs e)
         {
             _printVisualCreator.OrientationMode = PrintOrientation.Landscape;
         }

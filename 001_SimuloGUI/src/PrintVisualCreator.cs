@@ -72,8 +72,8 @@ namespace Simulo.GUI
                 PixelFormats.Pbgra32);
 
             renderTargetBitmap.Render(ContextCanvas);
-            var drawlingVisual = new DrawingVisual();
-            DrawingContext drawingContext = drawlingVisual.RenderOpen();
+            var drawingVisual = new DrawingVisual();
+            DrawingContext drawingContext = drawingVisual.RenderOpen();
             drawingContext.DrawImage(renderTargetBitmap, new Rect(
                 0,
                 0,
@@ -85,14 +85,14 @@ namespace Simulo.GUI
             _diagramRect = GetUsedDiagramRect();
             _diagramRect.Width *= 0.7440000000000001;
             _diagramRect.Height *= 0.7440000000000001;
-            _drawingVisual = drawlingVisual;
+            _drawingVisual = drawingVisual;
             VisualContainer visualContainer = new VisualContainer();
-            visualContainer.AddVisual(drawlingVisual);
+            visualContainer.AddVisual(drawingVisual);
             _createdVisualControl = visualContainer;
 
-            var test = ContextCanvas.Parent as ScrollViewer;
-            test.ScrollToHorizontalOffset(0);
-            test.ScrollToVerticalOffset(0);
+            var scrollViewer = ContextCanvas.Parent as ScrollViewer;
+            scrollViewer.ScrollToHorizontalOffset(0);
+            scrollViewer.ScrollToVerticalOffset(0);
 
             ContextCanvas.LayoutTransform = layoutTransform;
         }

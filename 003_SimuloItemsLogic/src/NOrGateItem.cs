@@ -58,18 +58,18 @@ namespace Simulo.Items.Logic
         /// </summary>
         public override void Simulate()
         {
-            bool Temp = false;
+            bool result = false;
             for (int i = 0; i < this.InputList.Count; i++)
             {
-                bool Delta = this.InputList[i].Signal;
-                if (Delta)
+                bool signal = this.InputList[i].Signal;
+                if (signal)
                 {
                     // The first high input decides the result, so scanning stops there.
-                    Temp = true;
+                    result = true;
                     break; // 1 or 1 is still 1
                 }
             }
-            this.OutputList[0].Signal = !Temp;
+            this.OutputList[0].Signal = !result;
         }
     }
 }

@@ -76,8 +76,8 @@ namespace Simulo.Items.Logic
             Image image = ((ContentControl)this.Parent).Content as Image;
             DrawingImage source = image.Source as DrawingImage;
             DrawingGroup drawing = source.Drawing as DrawingGroup;
-            GeometryDrawing drage = drawing.Children[0] as GeometryDrawing;
-            return drage.Geometry as GeometryGroup;
+            GeometryDrawing geometryDrawing = drawing.Children[0] as GeometryDrawing;
+            return geometryDrawing.Geometry as GeometryGroup;
         }
 
         public override void CopyDataTo(IntermediateSimulationLogic item)

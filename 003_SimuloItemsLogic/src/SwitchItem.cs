@@ -80,8 +80,8 @@ namespace Simulo.Items.Logic
             var drawingImage = image.Source as DrawingImage;
             var drawing = drawingImage.Drawing as DrawingGroup;
             var switchLever = drawing.Children[0] as GeometryDrawing;
-            var line = switchLever.Geometry as GeometryGroup;
-            return line.Children[1] as LineGeometry;
+            var leverGroup = switchLever.Geometry as GeometryGroup;
+            return leverGroup.Children[1] as LineGeometry;
 		}
 
 		/// <summary>

@@ -57,24 +57,24 @@ namespace Simulo.Items.Logic
         /// </summary>
         public override void Simulate()
         {
-            bool Temp = false;
+            bool result = false;
             for (int i = 0; i < this.InputList.Count; i++)
             {
-                bool Delta = this.InputList[i].Signal;
-                if (Delta)
+                bool signal = this.InputList[i].Signal;
+                if (signal)
                 {
-                    // A second high input ends the scan: Temp is reset to false and the output
+                    // A second high input ends the scan: result is reset to false and the output
                     // becomes high regardless of later inputs.
-                    if (Temp)
+                    if (result)
                     {
-                        Temp = false;
+                        result = false;
                         break;
                     }
                     else
-                        Temp = true;
+                        result = true;
                 }
             }
-            this.OutputList[0].Signal = !Temp;
+            this.OutputList[0].Signal = !result;
         }
     }
 }

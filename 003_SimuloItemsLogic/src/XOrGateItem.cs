@@ -59,25 +59,25 @@ namespace Simulo.Items.Logic
         public override void Simulate()
         {
             // We simulate the xor-gate item here
-            bool Temp = false;
+            bool result = false;
             for (int i = 0; i < this.InputList.Count; i++)
             {
-                bool Delta = this.InputList[i].Signal;
-                if(Delta)
+                bool signal = this.InputList[i].Signal;
+                if(signal)
                 {
                     // A second high input makes the result low and stops the scan; further inputs
                     // cannot change it.
-                    if (Temp)
+                    if (result)
                     {
-                        Temp = false;
+                        result = false;
                         break;
                     }
                     else
-                        Temp = true;
+                        result = true;
                 }
                     
             }
-            this.OutputList[0].Signal = Temp;
+            this.OutputList[0].Signal = result;
         }
     }
 }
